@@ -51,6 +51,7 @@ public class LockingLevel : MonoBehaviour
         // Needs exactly one object tagged "Player" with a HealthController, otherwise this line
         // throws.
         hc = GameObject.FindWithTag("Player").GetComponent<HealthController>();
+        bcs = GameObject.FindWithTag("ClickSound").GetComponent<ButtonClickSound>();
         LevelComplete.SetActive(false);
         LevelFailedobj.SetActive(false);
 
@@ -141,7 +142,7 @@ public class LockingLevel : MonoBehaviour
             }
             else if (MainMenuScript.levelSelected == 4)
             {
-                // Completing level 4 writes no unlock key.
+                PlayerPrefs.SetInt("level5", 5);
                 LevelCompleteFunction();
             }
             else if (MainMenuScript.levelSelected == 5)
@@ -242,9 +243,6 @@ public class LockingLevel : MonoBehaviour
             
         }
     }
-    /// <summary>
-    /// bcs is never assigned here, so this call depends on a value set elsewhere.
-    /// </summary>
     public void Restart()
     {
         admob_mannager.Instance.ShowInstantiate();

@@ -382,11 +382,12 @@ public class MainMenuScript : MonoBehaviour {
 		
        print("value1" +a);
 		// This unlocks the first a entries, but never more than 12. If "level" is missing it reads
-		// as 0, and every lock stays visible. For example, a = 3 hides lockedLevels[0] to [2], so
-		// the array needs at least min(a, 12) elements.
+		// as 0. For example, a = 3 hides lockedLevels[0] to [2]. lockedLevels[i] is the lock of
+		// level i + 2, so it is also hidden when key "level(i + 2)" holds i + 2: "level2" = 2 opens
+		// lockedLevels[0], as "level" = 1 does. The array needs 12 elements.
 		for(int  i =0 ; i< 12 ; i++)
 		{
-            if(i<(a))
+            if(i<(a) || PlayerPrefs.GetInt("level" + (i + 2)) == i + 2)
 				lockedLevels[i].SetActive(false);			
 		}
 		StagesObject.SetActive (true);

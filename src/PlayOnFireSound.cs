@@ -38,9 +38,6 @@ public class PlayOnFireSound : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// Nothing shown starts this coroutine.
-    /// </summary>
     IEnumerator Wait()
     {
         yield return new WaitForSeconds(1.5f);
@@ -66,5 +63,7 @@ public class PlayOnFireSound : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
+        if (FPSInputController.PalyerIsFire)
+            StartCoroutine("Wait");
     }
 }

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonClickSound : MonoBehaviour
+{
+    public void PlayButtonSound()
+    {
+        GetComponent<AudioSource>().Play();
+    }
+}
