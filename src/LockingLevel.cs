@@ -255,9 +255,11 @@ public class LockingLevel : MonoBehaviour
         // Depends on build order: the previous level must sit at the index just below the current
         // scene.
         Application.LoadLevel(Application.loadedLevel-1);
+        MainMenuScript.levelSelected--;
     }
     /// <summary>
-    /// Every branch adds one to the saved "level" counter and loads the next scene.
+    /// Every branch raises the saved "level" counter to the finished level and loads the next scene;
+    /// the selection then moves on to that level.
     /// </summary>
     public void NextButtton()
     {
@@ -266,7 +268,7 @@ public class LockingLevel : MonoBehaviour
             TotalKillEnemy = 10;
 
             int temp = PlayerPrefs.GetInt("level");
-            temp += 1;
+            temp = Mathf.Max(temp, MainMenuScript.levelSelected);
             PlayerPrefs.SetInt("level", temp);
            
             Application.LoadLevel(Application.loadedLevel + 1);
@@ -275,7 +277,7 @@ public class LockingLevel : MonoBehaviour
             {
                 TotalKillEnemy = 11;
             int temp = PlayerPrefs.GetInt("level");
-            temp += 1;
+            temp = Mathf.Max(temp, MainMenuScript.levelSelected);
             PlayerPrefs.SetInt("level", temp);
 
             Application.LoadLevel(Application.loadedLevel + 1);
@@ -284,7 +286,7 @@ public class LockingLevel : MonoBehaviour
             {
                 TotalKillEnemy = 10;
             int temp = PlayerPrefs.GetInt("level");
-            temp += 1;
+            temp = Mathf.Max(temp, MainMenuScript.levelSelected);
             PlayerPrefs.SetInt("level", temp);
 
             Application.LoadLevel(Application.loadedLevel + 1);
@@ -293,7 +295,7 @@ public class LockingLevel : MonoBehaviour
             {
                 TotalKillEnemy = 10;
             int temp = PlayerPrefs.GetInt("level");
-            temp += 1;
+            temp = Mathf.Max(temp, MainMenuScript.levelSelected);
             PlayerPrefs.SetInt("level", temp);
 
             Application.LoadLevel(Application.loadedLevel + 1);
@@ -302,7 +304,7 @@ public class LockingLevel : MonoBehaviour
             {
                 TotalKillEnemy = 10;
             int temp = PlayerPrefs.GetInt("level");
-            temp += 1;
+            temp = Mathf.Max(temp, MainMenuScript.levelSelected);
             PlayerPrefs.SetInt("level", temp);
 
             Application.LoadLevel(Application.loadedLevel + 1);
@@ -311,7 +313,7 @@ public class LockingLevel : MonoBehaviour
             {
                 TotalKillEnemy = 10;
             int temp = PlayerPrefs.GetInt("level");
-            temp += 1;
+            temp = Mathf.Max(temp, MainMenuScript.levelSelected);
             PlayerPrefs.SetInt("level", temp);
 
             Application.LoadLevel(Application.loadedLevel + 1);
@@ -320,7 +322,7 @@ public class LockingLevel : MonoBehaviour
             {
                 TotalKillEnemy = 10;
             int temp = PlayerPrefs.GetInt("level");
-            temp += 1;
+            temp = Mathf.Max(temp, MainMenuScript.levelSelected);
             PlayerPrefs.SetInt("level", temp);
 
             Application.LoadLevel(Application.loadedLevel + 1);
@@ -329,7 +331,7 @@ public class LockingLevel : MonoBehaviour
             {
                 TotalKillEnemy = 10;
             int temp = PlayerPrefs.GetInt("level");
-            temp += 1;
+            temp = Mathf.Max(temp, MainMenuScript.levelSelected);
             PlayerPrefs.SetInt("level", temp);
 
             Application.LoadLevel(Application.loadedLevel + 1);
@@ -338,7 +340,7 @@ public class LockingLevel : MonoBehaviour
             {
                 TotalKillEnemy = 10;
             int temp = PlayerPrefs.GetInt("level");
-            temp += 1;
+            temp = Mathf.Max(temp, MainMenuScript.levelSelected);
             PlayerPrefs.SetInt("level", temp);
 
             Application.LoadLevel(Application.loadedLevel + 1);
@@ -347,7 +349,7 @@ public class LockingLevel : MonoBehaviour
             {
                 TotalKillEnemy = 10;
             int temp = PlayerPrefs.GetInt("level");
-            temp += 1;
+            temp = Mathf.Max(temp, MainMenuScript.levelSelected);
             PlayerPrefs.SetInt("level", temp);
 
             // Level 10 loads build index 11 directly instead of computing it from the current
@@ -360,7 +362,7 @@ public class LockingLevel : MonoBehaviour
         {
                 TotalKillEnemy = 10;
             int temp = PlayerPrefs.GetInt("level");
-            temp += 1;
+            temp = Mathf.Max(temp, MainMenuScript.levelSelected);
             PlayerPrefs.SetInt("level", temp);
 
             Application.LoadLevel(Application.loadedLevel + 1);
@@ -369,12 +371,13 @@ public class LockingLevel : MonoBehaviour
             {
                 TotalKillEnemy = 10;
             int temp = PlayerPrefs.GetInt("level");
-            temp += 1;
+            temp = Mathf.Max(temp, MainMenuScript.levelSelected);
             PlayerPrefs.SetInt("level", temp);
            // The last level goes back to scene 0.
            Application.LoadLevel(0);
         } 
-        
+        if (MainMenuScript.levelSelected <= 12)
+            MainMenuScript.levelSelected++;
     }
     /// <summary>
     /// Zoom is turned off so the end panel is not shown through the scope view.

@@ -325,6 +325,7 @@ public class MainMenuScript : MonoBehaviour {
 			QuitePanel.SetActive(false);
 			bcs.PlayButtonSound();
 			PalyButton.SetActive (true);
+			help.SetActive(true);
 			More.SetActive(true);
 			// A missing key reads as 1. With the default, the soundoff button is shown and soundon
 			// stays hidden. Music follows the same rule.
@@ -364,11 +365,13 @@ public class MainMenuScript : MonoBehaviour {
 		bcs.PlayButtonSound();
 		QuitePanel.SetActive(false);
 		PalyButton.SetActive (true);
+		help.SetActive(true);
 		More.SetActive(true);
-		soundon.SetActive(true);
-		soundoff.SetActive(true);
-		Musicoff.SetActive(true);
-		Musicon.SetActive(true);
+		// The sound and music buttons follow the settings, as when EscapeButton closes the panel.
+		soundon.SetActive(PlayerPrefs.GetInt("Sound",1) != 1);
+		soundoff.SetActive(PlayerPrefs.GetInt("Sound",1) == 1);
+		Musicoff.SetActive(PlayerPrefs.GetInt("Music",1) == 1);
+		Musicon.SetActive(PlayerPrefs.GetInt("Music",1) != 1);
 	}
 
 	public void PlayButtonFunction()

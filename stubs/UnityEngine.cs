@@ -132,6 +132,11 @@ namespace UnityEngine
         public static float time { get; internal set; }
     }
 
+    public static class Mathf
+    {
+        public static int Max(int a, int b) { return Math.Max(a, b); }
+    }
+
     public static class Application
     {
         public static int loadedLevel { get; internal set; }

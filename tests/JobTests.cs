@@ -79,9 +79,9 @@ public class JobTests
         Run("key Escape", "frames 1");
         Assert.True(Active("QuitePanel") && !Active("PalyButton"));
         Run("key Escape", "frames 1");
-        Assert.True(!Active("QuitePanel") && Active("PalyButton"));
+        Assert.True(!Active("QuitePanel") && Active("PalyButton") && Active("help"));
         Run("key Escape", "frames 1", "click MainMenuScript.NoButton");
-        Assert.True(!Active("QuitePanel") && Active("PalyButton"));
+        Assert.True(!Active("QuitePanel") && Active("PalyButton") && Active("help"));
         Assert.Contains("quit", Run("key Escape", "frames 1", "click MainMenuScript.YesButton"));
     }
 
@@ -187,6 +187,9 @@ public class JobTests
         Run("click LockingLevel.NextButtton", "frames 2");
         Assert.Equal(2, Application.loadedLevel);
         Assert.Equal(1, PlayerPrefs.GetInt("level"));
+        // Level 1 once more: its Next does not raise the counter again.
+        Run("click LockingLevel.previousButtton", "frames 2", "click LockingLevel.NextButtton", "frames 2");
+        Assert.Equal(1, PlayerPrefs.GetInt("level"));
     }
 
     [Fact]
@@ -251,9 +254,11 @@ public class JobTests
     {
         Run("click MainMenuScript.Ten", "frames 2", "click LockingLevel.NextButtton", "frames 1");
         Assert.Equal(11, Application.loadedLevel);
-        Run("set MainMenuScript.levelSelected 12", "frames 1", "click LockingLevel.NextButtton", "frames 1");
+        Run("frames 1", "click LockingLevel.NextButtton", "frames 1");
+        Assert.Equal(12, Application.loadedLevel);
+        Run("frames 1", "click LockingLevel.NextButtton", "frames 1");
         Assert.Equal(0, Application.loadedLevel);
-        Assert.Equal(2, PlayerPrefs.GetInt("level"));
+        Assert.Equal(12, PlayerPrefs.GetInt("level"));
     }
 
     [Fact]
@@ -277,9 +282,12 @@ public class JobTests
     public void ClosingTheQuitPanelShowsSoundButtonsBySettings()
     {
         PlayerPrefs.SetInt("Sound", 0);
-        Run("key Escape", "frames 1", "key Escape", "frames 1");
-        Assert.True(Active("soundon") && !Active("soundoff"));
-        Assert.True(Active("Musicoff") && !Active("Musicon"));
+        foreach (string close in new[] { "key Escape", "click MainMenuScript.NoButton" })
+        {
+            Run("key Escape", "frames 1", close, "frames 1");
+            Assert.True(Active("soundon") && !Active("soundoff"));
+            Assert.True(Active("Musicoff") && !Active("Musicon"));
+        }
     }
 
     [Fact]
