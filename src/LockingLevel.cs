@@ -191,7 +191,7 @@ public class LockingLevel : MonoBehaviour
         // Both coroutines start every frame; each returns at once unless its flag is set, so after
         // a win or loss many delayed copies run and repeat the same panel setup.
         StartCoroutine("Wait");
-        StartCoroutine("Wait1");
+        StartCoroutine("WaitFailed");
        
     }
     void LevelFailedFunction()
@@ -207,7 +207,7 @@ public class LockingLevel : MonoBehaviour
     /// Short 0.02 s delay before freezing time; WaitForSeconds uses scaled time, so copies started
     /// after timeScale hits 0 never resume.
     /// </summary>
-    IEnumerator Wait1()
+    IEnumerator WaitFailed()
     {
         if (Levlefailed == true)
         {

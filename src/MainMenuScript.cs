@@ -381,16 +381,16 @@ public class MainMenuScript : MonoBehaviour {
 		// time.
 		Number = Number + 1;
         
-       int a = PlayerPrefs.GetInt("level");
+       int savedLevel = PlayerPrefs.GetInt("level");
 		
-       print("value1" +a);
-		// This unlocks the first a entries, but never more than 12. If "level" is missing it reads
-		// as 0. For example, a = 3 hides lockedLevels[0] to [2]. lockedLevels[i] is the lock of
+       print("value1" +savedLevel);
+		// This unlocks the first savedLevel entries, but never more than 12. If "level" is missing it reads
+		// as 0. For example, savedLevel = 3 hides lockedLevels[0] to [2]. lockedLevels[i] is the lock of
 		// level i + 2, so it is also hidden when key "level(i + 2)" holds i + 2: "level2" = 2 opens
 		// lockedLevels[0], as "level" = 1 does. The array needs 12 elements.
 		for(int  i =0 ; i< 12 ; i++)
 		{
-            if(i<(a) || PlayerPrefs.GetInt("level" + (i + 2)) == i + 2)
+            if(i<(savedLevel) || PlayerPrefs.GetInt("level" + (i + 2)) == i + 2)
 				lockedLevels[i].SetActive(false);			
 		}
 		StagesObject.SetActive (true);

@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class PauseScrips : MonoBehaviour
 {
-    GameObject[] enemy;
+    GameObject[] enemies;
     public GameObject[] soundButton = new GameObject[2];
 
     void Start()
@@ -25,20 +25,20 @@ public class PauseScrips : MonoBehaviour
         if (PlayerPrefs.GetInt("Sound", 1) == 1)
         {
             // Every object tagged "Enemy" needs an AudioSource, or this loop throws.
-            enemy = GameObject.FindGameObjectsWithTag("Enemy");
-            foreach (GameObject enem in enemy)
+            enemies = GameObject.FindGameObjectsWithTag("Enemy");
+            foreach (GameObject enemy in enemies)
             {
-                enem.GetComponent<AudioSource>().mute = false;
+                enemy.GetComponent<AudioSource>().mute = false;
             }
 
             GameObject.FindWithTag("Player").GetComponent<AudioSource>().mute = false;
         }
         else
         {
-            enemy = GameObject.FindGameObjectsWithTag("Enemy");
-            foreach (GameObject enem in enemy)
+            enemies = GameObject.FindGameObjectsWithTag("Enemy");
+            foreach (GameObject enemy in enemies)
             {
-                enem.GetComponent<AudioSource>().mute = true;
+                enemy.GetComponent<AudioSource>().mute = true;
             }
             GameObject.FindWithTag("Player").GetComponent<AudioSource>().mute = true;
         }
