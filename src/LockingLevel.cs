@@ -40,7 +40,7 @@ public class LockingLevel : MonoBehaviour
     void Start()
     {
         ShowHealth.SetActive(true);
-        pauseImge.color = new Color(1f, 1f, 1f, 1f);
+        pauseImge.color = Color.white;
         enemyText.SetActive(true);
         Time.timeScale = 1;
         fireButton.SetActive(true);
@@ -214,7 +214,7 @@ public class LockingLevel : MonoBehaviour
             yield return new WaitForSeconds(0.02f);
             Time.timeScale = 0;
             LevelFailedobj.SetActive(true);
-            pauseImge.color = new Color(0f, 0f, 0f, 0f);
+            pauseImge.color = Color.clear;
             PauseButton.SetActive(false);
             enemyText.SetActive(false);
             ZooomButton.SetActive(false);
@@ -235,7 +235,7 @@ public class LockingLevel : MonoBehaviour
             yield return new WaitForSeconds(2f);
             Time.timeScale = 0;
             LevelComplete.SetActive(true);
-            pauseImge.color = new Color(0f, 0f, 0f, 0f);
+            pauseImge.color = Color.clear;
             enemyText.SetActive(false);
             ZooomButton.SetActive(false);
             fireButton.SetActive(false);
@@ -397,7 +397,7 @@ public class LockingLevel : MonoBehaviour
         admob_mannager.Instance.ShowInstantiate();
         Time.timeScale = 0;
         LevelFailedobj.SetActive(true);
-        pauseImge.color = new Color(0f, 0f, 0f, 0f);
+        pauseImge.color = Color.clear;
         PauseButton.SetActive(false);
         enemyText.SetActive(false);
         ZooomButton.SetActive(false);
