@@ -7,9 +7,9 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Plays the jobs through the example's scenes and commands. The tests of one class run one after
+// Plays the game through the example's scenes and commands. The tests of one class run one after
 // another; each starts from the same state.
-public class JobTests
+public class GameTests
 {
     StringWriter output = new StringWriter();
     static readonly string[] Hud = { "ShowHealth", "enemyText", "fireButton", "ZooomButton", "PauseButton" };
@@ -20,7 +20,7 @@ public class JobTests
         .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
 
     // Puts the statics back to their first values, with empty collections, then opens the menu.
-    public JobTests()
+    public GameTests()
     {
         foreach (KeyValuePair<FieldInfo, object> f in First)
         {
